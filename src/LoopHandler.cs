@@ -2,6 +2,52 @@ using UnityEngine;
 
 public partial class LoopHandler : MonoBehaviour {
 	
+	public static bool gameInPause;
+	
+	//Set in the scene
+	public TextMesh textCoinsAvailable01;
+	public TextMesh textCoinsAvailable02;
+	public TextMesh textCoinsAvailable03;
+	public int devicePlatform;
+	public bool isSamsungAndroidMarket;
+	public int enableMusic = 1;
+	
+	public int loopMainState;
+	public int availableCoins;
+	public int lastAvailableCoins;
+	public int purchasedCoinsAmount;
+	private bool needFetchingCoins;
+	
+	//Platforms
+	[System.NonSerialized]
+	public static int PLATFORM_IOS = 1;
+	
+	//Loop states
+	[System.NonSerialized]
+	public static int PLAY_STATE = 1;
+	[System.NonSerialized]
+	public static int GAMEOVER_STATE = 2;
+	[System.NonSerialized]
+	public static int PAUSE_STATE = 3;
+	
+	//Cloud save keys
+	[System.NonSerialized]
+	public static int CLOUD_COINS_KEY = 0;
+	
+	public virtual void Start () {
+		availableCoins = PlayerPrefs.GetInt("availableCoins", 0);
+		purchasedCoinsAmount = PlayerPrefs.GetInt("purchasedCoinsAmount", 0);
+		needFetchingCoins = PlayerPrefs.GetInt("need_coins", 0) != 2;
+		
+		PlayGameServices.loadCloudDataForKeySucceededEvent += LoadCloudDataForKeySucceededEvent;
+		AdColony.OnV4VCResult = OnV4VCResult;
+		AdColony.OnVideoStarted = OnVideoStarted;
+		AdColony.OnVideoFinished = OnVideoFinished;
+		
+		if (PlayGameServices.isSignedIn())
+			PlayGameServices.loadCloudDataForKey(CLOUD_COINS_KEY);
+	}
+	
 	void LoadCloudDataForKeySucceededEvent (int key, string data){
 
 		string newData = data;
