@@ -50,8 +50,6 @@ public partial class LoopHandler : MonoBehaviour {
 	
 	void LoadCloudDataForKeySucceededEvent (int key, string data){
 
-		string newData = data;
-		
 		int parsedData = 0;
 		
 		// Only the first successful load while a coin fetch is pending merges the cloud value into
@@ -60,8 +58,8 @@ public partial class LoopHandler : MonoBehaviour {
 		{
 			if ((Application.internetReachability != NetworkReachability.NotReachable) && !isSamsungAndroidMarket && PlayGameServices.isSignedIn())
 			{
-				if (newData != null)
-					parsedData = int.Parse(newData);
+				if (data != null)
+					parsedData = int.Parse(data);
 				
 				if (parsedData > 0)
 				{
@@ -99,8 +97,8 @@ public partial class LoopHandler : MonoBehaviour {
 		{
 			if ((Application.internetReachability != NetworkReachability.NotReachable) && !isSamsungAndroidMarket && PlayGameServices.isSignedIn())
 			{
-				if (newData != null)
-					parsedData = int.Parse(newData);
+				if (data != null)
+					parsedData = int.Parse(data);
 				
 				// Outside a fetch, the cloud is overwritten only when it holds a positive value
 				// lower than the local total; a zero or missing value is left untouched.
@@ -111,7 +109,6 @@ public partial class LoopHandler : MonoBehaviour {
 				}
 			}
 		}
-		return;
 	}
 	public virtual void OnV4VCResult (bool success, string name, int amount){
 		if (success) {
