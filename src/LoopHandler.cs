@@ -77,13 +77,13 @@ public partial class LoopHandler : MonoBehaviour {
 					// some local coins existed before the merge.
 					if (parsedData < purchasedCoinsAmount)
 					{
-						PlayGameServices.setStateData(string.Empty + purchasedCoinsAmount, key);
+						PlayGameServices.setStateData(purchasedCoinsAmount.ToString(), key);
 						PlayGameServices.updateCloudDataForKey(key, true);
 					}
 					
-					textCoinsAvailable01.text = string.Empty + availableCoins;
-					textCoinsAvailable02.text = string.Empty + availableCoins;
-					textCoinsAvailable03.text = string.Empty + availableCoins;
+					textCoinsAvailable01.text = availableCoins.ToString();
+					textCoinsAvailable02.text = availableCoins.ToString();
+					textCoinsAvailable03.text = availableCoins.ToString();
 					
 					lastAvailableCoins = availableCoins;
 					
@@ -104,7 +104,7 @@ public partial class LoopHandler : MonoBehaviour {
 				// lower than the local total; a zero or missing value is left untouched.
 				if ((parsedData > 0) && (parsedData < purchasedCoinsAmount))
 				{
-					PlayGameServices.setStateData(string.Empty + purchasedCoinsAmount, key);
+					PlayGameServices.setStateData(purchasedCoinsAmount.ToString(), key);
 					PlayGameServices.updateCloudDataForKey(key, true);
 				}
 			}
